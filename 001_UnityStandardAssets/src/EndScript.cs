@@ -17,6 +17,6 @@ public class EndScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        text.text = "Timer: " + timer.GetLifetimeService();
+        text.text = "Timer: " + Timer.currTime;
     }
 }
