@@ -110,11 +110,7 @@ public static class Program
         Engine.Frame();
         if (target)
             foreach (var c in target.m_Components.ToArray())
-                if (c is IPointerClickHandler handler)
-                {
-                    try { handler.OnPointerClick(new PointerEventData()); }
-                    catch (Exception e) { Engine.Error(e); }
-                }
+                if (c is IPointerClickHandler) Engine.Call(c, "OnPointerClick", new PointerEventData());
         Input.Set("Mouse0", false);
         Engine.Frame();
     }

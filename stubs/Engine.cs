@@ -72,7 +72,7 @@ namespace UnityEngine
             foreach (var c in s_Coroutines.ToArray())
             {
                 if (c.m_Done || !Ready(c)) continue;
-                if (c.m_Owner && c.m_Owner.gameObject.activeInHierarchy) Step(c);
+                if (Alive(c)) Step(c);
                 else c.m_Done = true;
             }
             s_Coroutines.RemoveAll(c => c.m_Done);
@@ -206,8 +206,10 @@ namespace UnityEngine
             }
             c.m_Done = true;
             foreach (var waiting in s_Coroutines.ToArray())
-                if (!waiting.m_Done && waiting.m_Wait == c && waiting.m_Owner && waiting.m_Owner.gameObject.activeInHierarchy) Step(waiting);
+                if (!waiting.m_Done && waiting.m_Wait == c && Alive(waiting)) Step(waiting);
         }
+
+        static bool Alive(Coroutine c) { return c.m_Owner && c.m_Owner.gameObject.activeInHierarchy; }
 
         internal static void DestroyNow(Object obj)
         {
