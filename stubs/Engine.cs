@@ -218,7 +218,11 @@ namespace UnityEngine
             if (obj is Component component) component.gameObject.m_Components.Remove(component);
             if (!(obj is GameObject go)) return;
             foreach (var child in go.transform.m_Children.ToArray()) DestroyNow(child.gameObject);
-            foreach (var c in go.m_Components) c.m_Destroyed = true;
+            foreach (var c in go.m_Components)
+            {
+                if (c is MonoBehaviour b && b.m_Awoken) Call(b, "OnDestroy");
+                c.m_Destroyed = true;
+            }
             if (go.transform.m_Parent is Transform parent) parent.m_Children.Remove(go.transform);
             s_Objects.Remove(go);
         }

@@ -136,14 +136,14 @@ namespace UnityEngine
         public static void LoadLevel(string name) { SceneManagement.SceneManager.LoadScene(name); }
     }
 
-    // Reads a file URL into a texture named after the file.
+    // Reads a file URL into a texture named after the file; a missing file gives no texture.
     public class WWW
     {
         public WWW(string url)
         {
             string path = url.Substring(url.IndexOf(':') + 1).TrimStart('/');
             if (!Path.IsPathRooted(path)) path = "/" + path;
-            texture = new Texture2D { name = Path.GetFileNameWithoutExtension(path), m_Data = File.ReadAllBytes(path) };
+            if (File.Exists(path)) texture = new Texture2D { name = Path.GetFileNameWithoutExtension(path), m_Data = File.ReadAllBytes(path) };
         }
 
         public Texture2D texture { get; private set; }

@@ -77,6 +77,24 @@ public class RoundTests
     }
 
     [Fact]
+    public void ThePaperShowsWhenTheScreenshotCannotBeSaved()
+    {
+        Host.Start("city");
+        if (System.IO.Directory.Exists("Data/NewspaperTexture")) System.IO.Directory.Delete("Data/NewspaperTexture", true);
+        System.IO.File.WriteAllText("Data/NewspaperTexture", "");
+        try
+        {
+            string output = Host.Run("wait 2\nclick PlayButton\nwait 60\nshow");
+            Assert.Contains("text=\"City Survives!\"", Host.Line(output, "TitleText"));
+            Assert.Contains("texture=none", Host.Line(output, "NewsPicture"));
+        }
+        finally
+        {
+            System.IO.File.Delete("Data/NewspaperTexture");
+        }
+    }
+
+    [Fact]
     public void CityHealthGrowsByLevelAndIsCappedAtTheFifth()
     {
         float[] expected = { 100, 136, 208, 424, 1072, 1072 };

@@ -19,4 +19,10 @@ public class EndScript : MonoBehaviour
     {
         text.text = "Timer: " + Timer.currTime;
     }
+
+    // Stops the timer with the object; it is null if Start never ran.
+    void OnDestroy()
+    {
+        if (timer != null) timer.Dispose();
+    }
 }

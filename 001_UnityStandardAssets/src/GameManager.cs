@@ -322,11 +322,16 @@ public class GameManager : MonoBehaviour {
         string newPath = Application.dataPath + "/NewspaperTexture";
 
         // The screenshot is stored under the data folder and read back as the newspaper picture.
-        if (!System.IO.Directory.Exists (newPath)) {
-            System.IO.Directory.CreateDirectory (newPath);
-        }
+        // Where that folder can't be written, the newspaper shows without it.
         string path = System.IO.Path.Combine (Application.dataPath, @"NewspaperTexture/Newspaper.png");
-        Application.CaptureScreenshot(path);
+        try {
+            if (!System.IO.Directory.Exists (newPath)) {
+                System.IO.Directory.CreateDirectory (newPath);
+            }
+            Application.CaptureScreenshot(path);
+        } catch (System.IO.IOException) {
+        } catch (System.UnauthorizedAccessException) {
+        }
 
         // The capture is written after the frame renders, so this gives the file time to appear.
         yield return new WaitForSeconds (.1f);
