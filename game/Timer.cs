@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class Timer : MonoBehaviour
 {
-    static Timer()
-    {
-    }
-
     public Timer()
     {
         this.Endtime = 10f;
@@ -21,36 +17,34 @@ public class Timer : MonoBehaviour
         {
             // Elapsed time is counted from the shared static startTime, which RefreshTimer resets;
             // e.g. start 5, startTime 2, Time.time 12 gives 15.
-            float num = ((float) timerStartat) + (Time.time - Timer.startTime);
-            if (num >= Endtime)
+            float elapsed = timerStartat + (Time.time - Timer.startTime);
+            if (elapsed >= Endtime)
             {
                 gameOver = true;
                 // Time.time is scaled, so a zero timeScale freezes the shown value.
-                Time.timeScale = (float) 0f;
+                Time.timeScale = 0f;
             }
-            int num2 = (int) (num / 60f);
-            int num3 = (int) (num % 60f);
+            int minutes = (int) (elapsed / 60f);
+            int seconds = (int) (elapsed % 60f);
             // The third field is tenths: 83.47 shows as 01:23:04.
-            int num4 = (int) ((num * 10f) % 10f);
+            int tenths = (int) ((elapsed * 10f) % 10f);
             // Negative parts show as zero.
-            string currTime = string.Format("{0:00}:{1:00}:{2:00}", Mathf.Max((int) num2, (int) 0), Mathf.Max((int) num3, (int) 0), Mathf.Max((int) num4, (int) 0));
-            return currTime;
+            return string.Format("{0:00}:{1:00}:{2:00}", Mathf.Max(minutes, 0), Mathf.Max(seconds, 0), Mathf.Max(tenths, 0));
         }
         if (this.CountDownTimer && !this.NormalTimer)
         {
-            float num = ((float) timerStartat) - (Time.time - Timer.startTime);
+            float remaining = timerStartat - (Time.time - Timer.startTime);
             // The countdown ends when it falls to Endtime, not zero.
-            if (num <= Endtime)
+            if (remaining <= Endtime)
             {
                 Application.LoadLevel("endlevel");
                 gameOver = true;
-                Time.timeScale = (float) 0f;
+                Time.timeScale = 0f;
             }
-            int num2 = (int) (num / 60f);
-            int num3 = (int) (num % 60f);
-            int num4 = (int) ((num * 10f) % 10f);
-            string currTime = string.Format("{0:00}:{1:00}:{2:00}", Mathf.Max((int) num2, (int) 0), Mathf.Max((int) num3, (int) 0), Mathf.Max((int) num4, (int) 0));
-            return currTime;
+            int minutes = (int) (remaining / 60f);
+            int seconds = (int) (remaining % 60f);
+            int tenths = (int) ((remaining * 10f) % 10f);
+            return string.Format("{0:00}:{1:00}:{2:00}", Mathf.Max(minutes, 0), Mathf.Max(seconds, 0), Mathf.Max(tenths, 0));
         }
         // Reached when both mode flags are equal, whether true or false.
         return null;
