@@ -144,7 +144,6 @@ public class GameManager : MonoBehaviour {
     /// </summary>
     IEnumerator UpdateHealthUI(City theCity)
     {
-        var sValue = m_CityHealthBar.value;
         m_CityHealthText.text = theCity.GetHealth ().ToString ("N0");
         // Starts out of range so the loop runs at least once.
         var previousValue = 9999.0f;
@@ -205,11 +204,11 @@ public class GameManager : MonoBehaviour {
 
             // Plays a tick when the whole seconds left drop to 2, then 1, then 0. That is three
             // ticks in the 3 s countdown.
-            int test = 2;
+            int nextTick = 2;
             while (CountDown > 0) {
-                if ((int)CountDown == test) {
+                if ((int)CountDown == nextTick) {
                     MusicManager.Instance.PlaySfx (3);
-                    test--;
+                    nextTick--;
                 }
                 var _newLook = new Vector3 (819.9f, 35.17f, 167.6f);
                 var lookAt = Quaternion.LookRotation (_newLook - m_Camera.transform.position);
@@ -282,7 +281,6 @@ public class GameManager : MonoBehaviour {
 
             m_SmallerOcean.transform.localPosition = _NewHeight;
 
-            var sY = m_Wave.localScale.y;
             StartCoroutine (UpdateHealthUI (m_CurrentCity));
 
             // Ends only because the clamp branch sets y to exactly 0.1.

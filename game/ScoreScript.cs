@@ -25,7 +25,7 @@ public class ScoreScript : MonoBehaviour
     {
         playerScore += points;
         textui.text = "Score:\n" + playerScore;
-        print("Player " + numplayer + " - Score :" + playerScore); ;
+        print("Player " + numplayer + " - Score :" + playerScore);
         // Fires once, on the first score at or above win, e.g. reaching 1002 with win 1000.
         if ((playerScore >= win) && !imagewin.enabled)
         {

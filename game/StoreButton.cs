@@ -72,7 +72,6 @@ public class StoreButton : MonoBehaviour
     {
         // First tier costs 100; later tiers cost 450 + 5^(level+1). Example: level 1 costs 475,
         // level 2 costs 575, level 3 costs 1075.
-        int _cost = PlayerPrefs.GetInt(m_UpgradeName, 0) > 0 ? BASECOST + (int)Mathf.Pow(BASEPOWER, PlayerPrefs.GetInt(m_UpgradeName, 0) + 1) : 100;
-        return _cost;
+        return PlayerPrefs.GetInt(m_UpgradeName, 0) > 0 ? BASECOST + (int)Mathf.Pow(BASEPOWER, PlayerPrefs.GetInt(m_UpgradeName, 0) + 1) : 100;
     }
 }
