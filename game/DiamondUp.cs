@@ -20,8 +20,8 @@ public class DiamondUp : MonoBehaviour
 
         if (other.CompareTag("Player"))
         {
-            Rigidbody playerSpeed = other.GetComponent<Rigidbody>();
-            Vector3 speed = playerSpeed.velocity;
+            Rigidbody playerBody = other.GetComponent<Rigidbody>();
+            Vector3 speed = playerBody.velocity;
             // Only a hard downward landing counts: y must be below -1 and below x and z, e.g. (0,
             // -3, 0.5) qualifies but (0, -0.8, 0) does not.
             if (speed.y < -1 && speed.y < speed.x && speed.y < speed.z && speed.magnitude > 1)
@@ -37,10 +37,10 @@ public class DiamondUp : MonoBehaviour
                     // The integer Range excludes 3, so this picks index 0 to 2 and needs three
                     // entries in diamonds.
                     diamond = diamonds[UnityEngine.Random.Range(0, 3)];
-                    Vector3 pos2 = transform.position + UnityEngine.Random.insideUnitSphere * ray;
+                    Vector3 spawnPos = transform.position + UnityEngine.Random.insideUnitSphere * ray;
                     // Gems spawn within ray of the pad horizontally, always at world height 2.
-                    pos2.y = 2;
-                    Rigidbody spawn = Instantiate(diamond, pos2, Quaternion.identity);
+                    spawnPos.y = 2;
+                    Rigidbody spawn = Instantiate(diamond, spawnPos, Quaternion.identity);
                     spawn.AddForce(Vector3.up * force);
 
 

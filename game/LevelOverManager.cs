@@ -124,7 +124,7 @@ public class LevelOverManager : MonoBehaviour
         m_SimulatingClick = true;
         // Tracks whether the pointer is still over the pressed button; only a release over it
         // triggers the action.
-        bool m_ShouldClick = true;
+        bool shouldClick = true;
         while (Input.GetMouseButton(0))
         {
             RaycastHit hit;
@@ -133,25 +133,25 @@ public class LevelOverManager : MonoBehaviour
                 if (hit.transform == trans)
                 {
                     trans.GetComponent<SpriteRenderer>().color = Color.grey;
-                    m_ShouldClick = true;
+                    shouldClick = true;
                 }
                 else
                 {
                     trans.GetComponent<SpriteRenderer>().color = Color.white;
-                    m_ShouldClick = false;
+                    shouldClick = false;
                 }
             }
             else 
             {
                 trans.GetComponent<SpriteRenderer>().color = Color.white;
-                m_ShouldClick = false;
+                shouldClick = false;
             }
 
             // Checks once per frame until the mouse button is released.
             yield return 0;
         }
 
-        if (m_ShouldClick)
+        if (shouldClick)
         {
             Debug.Log("Called");
             // m_SimulatingClick stays true here; the screen deactivates itself in SlideAwayPaper,

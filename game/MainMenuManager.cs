@@ -85,7 +85,7 @@ public class MainMenuManager : MonoBehaviour
     IEnumerator SimulateClick(Transform trans)
     {
         m_SimulatingClick = true;
-        bool m_ShouldClick = true;
+        bool shouldClick = true;
         // Runs each frame while the mouse is held; the item turns magenta only while the pointer
         // stays on it.
         while(Input.GetMouseButton(0))
@@ -96,24 +96,24 @@ public class MainMenuManager : MonoBehaviour
                 if (hit.transform == trans)
                 {
                     trans.GetComponent<TextMesh>().color = Color.magenta;
-                    m_ShouldClick = true;
+                    shouldClick = true;
                 }
                 else
                 {
                     trans.GetComponent<TextMesh>().color = new Color(0, 0, 0);
-                    m_ShouldClick = false;
+                    shouldClick = false;
                 }
             }
             else 
             {
                 trans.GetComponent<TextMesh>().color = new Color(0, 0, 0);
-                m_ShouldClick = false;
+                shouldClick = false;
             }
 
             yield return 0;
         }
 
-        if(m_ShouldClick)
+        if(shouldClick)
         {
             // m_SimulatingClick stays true; the fade coroutines started by the chosen option clear
             // it.
@@ -193,7 +193,7 @@ public class MainMenuManager : MonoBehaviour
 
         while(alpha > 0)
         {
-            float _test = 0;
+            float _lastAlpha = 0;
             if(start == 0)
             {
                 Color _temp0 = m_Logo.color;
@@ -207,13 +207,13 @@ public class MainMenuManager : MonoBehaviour
                 _temp.color = new Color(_temp2.r, _temp2.g, _temp2.b, _temp2.a - Time.deltaTime);
                 // Only the last item's alpha ends the loop, so all items are expected to share one
                 // alpha.
-                _test = _temp.color.a;
+                _lastAlpha = _temp.color.a;
                 
                 
             }
 
             
-            alpha = _test;
+            alpha = _lastAlpha;
             
 
             yield return 0;
@@ -243,7 +243,7 @@ public class MainMenuManager : MonoBehaviour
         }
         while (alpha < 1.0f)
         {
-            float _test = 1;
+            float _lastAlpha = 1;
             if (start == 0)
             {
                 Color _temp0 = m_Logo.color;
@@ -256,13 +256,13 @@ public class MainMenuManager : MonoBehaviour
                 Color _temp2 = _temp.color;
                 _temp.color = new Color(_temp2.r, _temp2.g, _temp2.b, _temp2.a + Time.deltaTime);
                 // Alpha can exceed 1 by up to one frame's deltaTime before the loop stops.
-                _test = _temp.color.a;
+                _lastAlpha = _temp.color.a;
 
 
             }
 
 
-            alpha = _test;
+            alpha = _lastAlpha;
 
 
             yield return 0;
@@ -289,20 +289,20 @@ public class MainMenuManager : MonoBehaviour
         }
         while (alpha < 1.0f)
         {
-            float _test = 1;
+            float _lastAlpha = 1;
 
             for (int i = 0; i < m_SecondMenuItems.Length; i++)
             {
                 TextMesh _temp = m_SecondMenuItems[i].GetComponent<TextMesh>();
                 Color _temp2 = _temp.color;
                 _temp.color = new Color(_temp2.r, _temp2.g, _temp2.b, _temp2.a + Time.deltaTime);
-                _test = _temp.color.a;
+                _lastAlpha = _temp.color.a;
 
 
             }
 
 
-            alpha = _test;
+            alpha = _lastAlpha;
 
 
             yield return 0;
@@ -320,7 +320,7 @@ public class MainMenuManager : MonoBehaviour
 
         while (alpha > 0)
         {
-            float _test = 0;
+            float _lastAlpha = 0;
             
 
             for (int i = 0; i < m_SecondMenuItems.Length; i++)
@@ -328,13 +328,13 @@ public class MainMenuManager : MonoBehaviour
                 TextMesh _temp = m_SecondMenuItems[i].GetComponent<TextMesh>();
                 Color _temp2 = _temp.color;
                 _temp.color = new Color(_temp2.r, _temp2.g, _temp2.b, _temp2.a - Time.deltaTime);
-                _test = _temp.color.a;
+                _lastAlpha = _temp.color.a;
 
 
             }
 
 
-            alpha = _test;
+            alpha = _lastAlpha;
 
 
             yield return 0;
